@@ -302,6 +302,7 @@ namespace UnityEngine
             }
             foreach ((Collider a, Collider b) in overlaps.Where(p => !touching.Contains(p)).ToList())
             {
+                // Asked again before each side: the first call may switch either object off.
                 if (a.gameObject.activeSelf && b.gameObject.activeSelf) SendAll(a.gameObject, "OnTriggerEnter", b);
                 if (a.gameObject.activeSelf && b.gameObject.activeSelf) SendAll(b.gameObject, "OnTriggerEnter", a);
             }
