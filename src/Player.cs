@@ -310,6 +310,11 @@ public class Player : MonoBehaviour
 
     void BeKilled(Player _killer)
     {
+        // Both characters' triggers may knock out the smaller one; it goes only once.
+        if (!isAlive)
+        {
+            return;
+        }
         isAlive = false;
         PlayerRig.isKinematic = true;
         PlayerScore = 0;

@@ -265,7 +265,7 @@ public class GameTests
             Assert.False(GameCtrl.isStart);
             Program.Wait(1.2f);
         });
-        Assert.Contains("sound: fail", printed);
+        Assert.Single(printed.Split('\n'), l => l.Contains("sound: fail"));
         Assert.Contains("sound: lose", printed);
         FinishScene finish = (FinishScene)SceneManager.instance.ArrayScene[2];
         Assert.True(Round.Shown(SceneManager.SceneName.Finish));
