@@ -12,7 +12,6 @@ public class MyFunction
     public static float Angle180(Vector3 direction)
     {
         direction.z = 0;
-        Vector3.Angle(direction, Vector3.right);
         // Angle gives 0 to 180, so the sign of y picks the half: (0, -1) gives -90.
         if (direction.y >= 0)
         {
@@ -31,7 +30,6 @@ public class MyFunction
     public static float Angle360(Vector3 direction)
     {
         direction.z = 0;
-        Vector3.Angle(direction, Vector3.right);
         if (direction.y >= 0)
         {
             return Vector3.Angle(direction, Vector3.right);
@@ -84,9 +82,7 @@ public class MyFunction
         sw.Start();
         action.Invoke();
         sw.Stop();
-        TimeSpan ts2 = sw.Elapsed;
-        double time = ts2.TotalMilliseconds;
-        UnityEngine.Debug.Log(time);
+        UnityEngine.Debug.Log(sw.Elapsed.TotalMilliseconds);
     }
 
 }
